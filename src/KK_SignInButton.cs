@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 public class KK_SignInButton : MonoBehaviour
 {
@@ -26,6 +25,8 @@ public class KK_SignInButton : MonoBehaviour
     {
         isStatus();
         setThem();
+        doPoll = true;
+        StartCoroutine(Poller());
     }
 
     private void OnDisable()

@@ -1,0 +1,6 @@
+namespace SylaVio{
+    public interface IRenderShaderDelegate
+    {
+        void OnScaleChanged (float scale);
+    }
+}

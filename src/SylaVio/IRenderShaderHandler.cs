@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace SylaVio{
+    public interface IRenderShaderHandler
+    {
+        string GetName ();
+
+        void Init (IRenderShaderDelegate renderDelegate);
+
+        void OnScaleUpdated (float scale);
+
+        void QuickUpdateMaterial (float m_offset);
+
+        void OnRenderImage (RenderTexture src, RenderTexture dest);
+
+        void OnStart ();
+
+        void OnEnd ();
+    }
+}
