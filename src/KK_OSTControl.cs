@@ -29,6 +29,7 @@ public class KK_OSTControl : MonoBehaviour {
 	void Start () {
 		
 		UnityEngine.Random.seed = System.Environment.TickCount;
+		StartCoroutine(masterUp());
 		if (!autoMixerRunning && hasMusic){
 			StartCoroutine(autoMixer());
 		}

@@ -7,7 +7,7 @@ public class OSTControlTests : SceneTest {
     [Theory]
     [InlineData(false, -80, 0, -6, 0)]
     [InlineData(true, 0, -80, -80, -80)]
-    public void StartSetsTheMixFromThePrefs(bool musicOnSoundOff, float music, float city, float cars, float ambience) {
+    public void StartSetsTheMixFromThePrefsAndFadesTheMasterIn(bool musicOnSoundOff, float music, float city, float cars, float ambience) {
         if (musicOnSoundOff) {
             PlayerPrefs.SetFloat("MusicVolume", 1);
             PlayerPrefs.SetFloat("SoundVolume", 0);
@@ -16,6 +16,9 @@ public class OSTControlTests : SceneTest {
         Frame();
         Assert.Equal(new[] { music, city, cars, ambience },
             new[] { Level(control, "Music"), Level(control, "City"), Level(control, "Cars"), Level(control, "Ambience") });
+        Assert.InRange(Level(control, "MasterVol"), -79, -60);
+        Run(1.5f);
+        Assert.Equal(0, Level(control, "MasterVol"));
     }
 
     [Fact]
