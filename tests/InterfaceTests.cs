@@ -22,10 +22,15 @@ public class UiTests : SceneTest {
         return point;
     }
 
+    // The arrow guides kat between a target 4 behind and one 4 ahead.
+    static KK_ArrowNav Arrow(Transform kat) {
+        return Add<KK_ArrowNav>(Make("Arrow"), ("kat", kat), ("targets", new[] { At("Back", -4), At("Front", 4) }));
+    }
+
     [Fact]
     public void ArrowPointsFromKatToItsTargetTurnsOnEachPassAndHidesAfterTheThird() {
         Transform kat = At("Kat", 0);
-        KK_ArrowNav arrow = Add<KK_ArrowNav>(Make("Arrow"), ("kat", kat), ("targets", new[] { At("Back", -4), At("Front", 4) }));
+        KK_ArrowNav arrow = Arrow(kat);
         float nearest = 0, farthest = -4;
         for (int i = 0; i < 300; i++) {
             Frame();
@@ -49,7 +54,7 @@ public class UiTests : SceneTest {
     [Fact]
     public void ArrowHidesAtStartAboveAHighScoreOfTwo() {
         PlayerPrefs.SetInt("KK_GameLevel_HighScore", 3);
-        KK_ArrowNav arrow = Add<KK_ArrowNav>(Make("Arrow"), ("kat", At("Kat", 0)), ("targets", new[] { At("Back", -4), At("Front", 4) }));
+        KK_ArrowNav arrow = Arrow(At("Kat", 0));
         Frame();
         Assert.False(arrow.gameObject.activeSelf);
     }
