@@ -16,7 +16,7 @@ static class Program {
 
         // Lanes run along z, one every 2 units of x; this car drives down lane 1 toward -z.
         GameObject carObject = new GameObject("Car") { tag = "Car" };
-        carObject.transform.position = new Vector3(2, 0, 4);
+        carObject.transform.position = new Vector3(2, 0, 24);
         carObject.transform.rotation = Quaternion.AngleAxis(90, Vector3.up);
         carObject.AddComponent<Rigidbody>();
         carObject.AddComponent<AudioSource>();

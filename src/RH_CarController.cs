@@ -34,8 +34,8 @@ public class RH_CarController : MonoBehaviour {
 
         if (hobo && hobo.isAtLane == curLane && hobo.laneTrapTime <= 0)
         {
-            // Halts when the player lies behind this car's forward axis (dot below -0.1).
-            if (CheckDot(hobo.curPos, false))
+            // Halts when the player lies ahead along this car's forward axis (dot above 0.1).
+            if (CheckDot(hobo.curPos, true))
             {
                 Halt();
             }
@@ -244,6 +244,7 @@ public class RH_CarController : MonoBehaviour {
         // Kinematic while despawned so the parked car takes no forces; listeners are then told it
         // is gone.
         thisRigid.isKinematic = true;
+        if (frontCar) frontCar.CarIsGone -= RidCar;
         frontCar = null;
         hasCar = false;
         if(CarIsGone != null) {
@@ -286,6 +287,7 @@ public class RH_CarController : MonoBehaviour {
             // Unlike the collision path, a trigger replaces any current frontCar.
             if (checkCar.curLane == curLane && !checkCar.isEmpty && CheckDot(otherObject.transform.position, true))
             {
+                if (frontCar) frontCar.CarIsGone -= RidCar;
                 frontCar = checkCar;
                 frontCar.CarIsGone += RidCar;
                 hasCar = true;

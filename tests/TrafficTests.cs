@@ -32,8 +32,8 @@ public class CarTests : SceneTest {
     }
 
     [Fact]
-    public void HaltsOnlyForThePlayerInItsLaneBehindItWithTheTrapRunOut() {
-        RH_HoboController hobo = Hobo(-3, 1);
+    public void HaltsOnlyForThePlayerInItsLaneAheadOfItWithTheTrapRunOut() {
+        RH_HoboController hobo = Hobo(3, 1);
         RH_CarController car = Car(0);
         car.hobo = hobo;
         Run(0.5f);
@@ -42,10 +42,10 @@ public class CarTests : SceneTest {
         Run(0.5f);
         Assert.True(car.hasStopped);
         Assert.Equal(0, car.moveSpeed, 3);
-        hobo.transform.position = new Vector3(3, 0, 0);
+        hobo.transform.position = new Vector3(-3, 0, 0);
         Run(0.5f);
         Assert.False(car.hasStopped);
-        hobo.transform.position = new Vector3(-3, 0, 0);
+        hobo.transform.position = new Vector3(3, 0, 0);
         hobo.isAtLane = 2;
         Run(0.5f);
         Assert.False(car.hasStopped);
