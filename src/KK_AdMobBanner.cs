@@ -4,7 +4,7 @@ using ColorTvPlugin;
 
 /// <summary>
 /// Only one ad path is set up per device. bannerView exists only when isTV is false, which is why
-/// Start and OnDestroy check isTV first.
+/// Start and OnDestroy check isTV first. Only an Android device is asked whether it is a TV.
 /// </summary>
 public class KK_AdMobBanner : MonoBehaviour
 {
@@ -18,7 +18,7 @@ public class KK_AdMobBanner : MonoBehaviour
 
     private void Awake ()
     {
-        isTV = isAndroidTv();
+        isTV = Application.platform == RuntimePlatform.Android && isAndroidTv();
         if (!isTV)
         {
             RequestBanner();
@@ -43,6 +43,13 @@ public class KK_AdMobBanner : MonoBehaviour
         {
             HideBanner();
             bannerView.Destroy();
+        }
+        else
+        {
+            ColorTvCallbacks.AdLoaded -= OnAdLoaded;
+            ColorTvCallbacks.AdClosed -= OnAdClosed;
+            ColorTvCallbacks.AdError -= OnError;
+            ColorTvCallbacks.AdExpired -= OnAdExpired;
         }
     }
     

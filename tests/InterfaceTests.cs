@@ -92,15 +92,19 @@ public class UiTests : SceneTest {
     }
 
     [Theory]
-    [InlineData(4, true, "PRESS\nOK")]
-    [InlineData(1, false, "PRESS\nOK")]
-    [InlineData(1, true, "TAP\nNOW")]
-    public void TextByPlatformWritesTheTvOrMobileText(int uiModeType, bool touch, string expected) {
+    [InlineData(RuntimePlatform.Android, 4, true, "PRESS\nOK")]
+    [InlineData(RuntimePlatform.Android, 1, false, "PRESS\nOK")]
+    [InlineData(RuntimePlatform.Android, 1, true, "TAP\nNOW")]
+    [InlineData(RuntimePlatform.IPhonePlayer, 1, true, "TAP\nNOW")]
+    [InlineData(RuntimePlatform.WindowsEditor, 1, true, "CLICK")]
+    [InlineData(RuntimePlatform.PS4, 1, true, "PRESS A")]
+    public void TextByPlatformWritesThePlatformsText(RuntimePlatform platform, int uiModeType, bool touch, string expected) {
+        Application.platform = platform;
         AndroidJavaObject.uiModeType = uiModeType;
         Input.touchSupported = touch;
         GameObject label = Make("Label");
         Text text = label.AddComponent<Text>();
-        Add<RCGTextByPlatform>(label, ("tvText", "PRESS<br>OK"), ("mobileText", "TAP<br>NOW"));
+        Add<RCGTextByPlatform>(label, ("tvText", "PRESS<br>OK"), ("mobileText", "TAP<br>NOW"), ("computerText", "CLICK"), ("consoleText", "PRESS A"));
         Assert.Equal(expected, text.text);
     }
 }

@@ -6,8 +6,11 @@ using UnityEngine.UI;
 using Xunit;
 
 public class AdMobBannerTests : SceneTest {
-    [Fact]
-    public void OnPhoneBannerIsHiddenAtStartShownOnCallAndDestroyedWithObject() {
+    [Theory]
+    [InlineData(RuntimePlatform.Android)]
+    [InlineData(RuntimePlatform.IPhonePlayer)]
+    public void OnPhoneBannerIsHiddenAtStartShownOnCallAndDestroyedWithObject(RuntimePlatform platform) {
+        Application.platform = platform;
         KK_AdMobBanner ads = Make("Ads").AddComponent<KK_AdMobBanner>();
         BannerView banner = Get<BannerView>(ads, "bannerView");
         Assert.True(banner.loaded && banner.shown);

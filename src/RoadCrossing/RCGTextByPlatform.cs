@@ -26,11 +26,20 @@ public class RCGTextByPlatform : MonoBehaviour {
     }
 
     /// <summary>
-    /// Writes tvText or mobileText; a &lt;br&gt; in the inspector string becomes a real line break.
+    /// Writes the console, computer, TV or mobile text for the platform; a &lt;br&gt; in the inspector
+    /// string becomes a real line break. Only Android is asked whether it is a TV.
     /// </summary>
     void CheckText()
     {
-        if(isAndroidTv())
+        if(Application.isConsolePlatform)
+        {
+            GetComponent<Text>().text = consoleText.Replace("<br>", "\n");
+        }
+        else if(!Application.isMobilePlatform)
+        {
+            GetComponent<Text>().text = computerText.Replace("<br>", "\n");
+        }
+        else if(Application.platform == RuntimePlatform.Android && isAndroidTv())
         {
             GetComponent<Text>().text = tvText.Replace("<br>", "\n");
         }

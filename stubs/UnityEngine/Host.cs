@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine {
     public static class EngineHost {
-        // A clean scene, time and prefs, on a touch phone with image effects.
+        // A clean scene, time and prefs, on an Android touch phone with image effects.
         public static void Clear() {
             foreach (GameObject g in GameObject.scene) {
                 g.destroyed = true;
@@ -28,6 +28,7 @@ namespace UnityEngine {
             Screen.width = 1080;
             Screen.height = 1920;
             AndroidJavaObject.uiModeType = 1;
+            Application.platform = RuntimePlatform.Android;
         }
 
         // One frame of step seconds, scaled by Time.timeScale.

@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine (UnityEngine): time, random numbers, saved prefs, logging, assets and a
-// device that the host sets (EngineHost.Clear makes it a touch phone). Not a real device.
+// device that the host sets (EngineHost.Clear makes it an Android touch phone). Not a real device.
 using System;
 using System.Collections.Generic;
 
@@ -33,6 +33,15 @@ namespace UnityEngine {
         public static bool touchSupported;
     }
 
+    public enum RuntimePlatform { WindowsEditor, IPhonePlayer, Android, PS4 }
+
+    public static class Application {
+        // The host's: the platform the game runs on.
+        public static RuntimePlatform platform;
+        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
+        public static bool isConsolePlatform { get { return platform == RuntimePlatform.PS4; } }
+    }
+
     public static class SystemInfo {
         public static bool supportsVibration, supportsLocationService, supportsImageEffects;
     }
@@ -52,13 +61,16 @@ namespace UnityEngine {
         public static T Load<T>(string path) where T : Object, new() { return new T { name = path }; }
     }
 
-    // Answers just the Android calls that the scripts make to read the UI mode type.
+    // Answers just the Android calls that the scripts make to read the UI mode type; off Android it throws.
     public class AndroidJavaObject {
         // The host's: the device's UI mode type, 1 for normal and 4 for television.
         public static int uiModeType;
         readonly string className;
 
-        public AndroidJavaObject(string className) { this.className = className; }
+        public AndroidJavaObject(string className) {
+            if (Application.platform != RuntimePlatform.Android) throw new NotSupportedException("AndroidJavaObject runs only on Android");
+            this.className = className;
+        }
 
         public T GetStatic<T>(string fieldName) {
             object value = fieldName switch {
