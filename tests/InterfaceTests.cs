@@ -146,19 +146,29 @@ public class BlockTests : SceneTest {
         Assert.True(GameObject.Find("Smoke(Clone)"));
         Assert.Equal(pooled, (bool)block);
         Assert.False(blockObject.activeSelf && block);
+        if (pooled) {
+            blockObject.SetActive(true);
+            block.SendMessage("OnSpawned");
+            block.SendMessage("OnTriggerEnter", toucher);
+            Assert.True(blockObject.activeSelf);
+        }
     }
 
-    [Fact]
-    public void OnSpawnedWithALifespanDespawnsItToItsPoolAfterThatTime() {
+    [Theory]
+    [InlineData(1, 1, true)]
+    [InlineData(1, 0, false)]
+    [InlineData(0, 1, false)]
+    public void OnSpawnedARemovableBlockWithALifespanDespawnsToItsPoolAfterThatTime(int touches, float lifespan, bool despawns) {
         PoolManager.Pools["Blocks"] = new SpawnPool();
         RCGBlock block = Make("Coin").AddComponent<RCGBlock>();
         block.parentPool = "Blocks";
-        block.lifespan = 1;
+        block.removeAfterTouches = touches;
+        block.lifespan = lifespan;
         block.SendMessage("OnSpawned");
         Run(0.9f);
         Assert.True(block.gameObject.activeSelf);
         Run(0.2f);
-        Assert.False(block.gameObject.activeSelf);
+        Assert.Equal(!despawns, block.gameObject.activeSelf);
     }
 
     [Fact]

@@ -11,6 +11,7 @@ namespace RoadCrossing
 		public string touchTargetTag = "Player";
 		public TouchFunction[] touchFunctions;
 		public int removeAfterTouches;
+		int touchCount;
 		internal bool isRemovable;
 		public AnimationClip hitAnimation;
 		public AudioClip soundHit;
@@ -52,8 +53,8 @@ namespace RoadCrossing
 
 				if(isRemovable)
 				{
-					removeAfterTouches--;
-					if(removeAfterTouches <= 0)
+					touchCount++;
+					if(touchCount >= removeAfterTouches)
 					{
 						if(deathEffect)
 						{
@@ -95,6 +96,7 @@ namespace RoadCrossing
 		 
 		  public void OnSpawned()
 		  {
+			touchCount = 0;
 			if(removeAfterTouches > 0)
 			{
 				isRemovable = true;
@@ -110,7 +112,7 @@ namespace RoadCrossing
                 StartCoroutine(TimedDespawn());
 				}
             }
-            else
+            else if (isRemovable && lifespan > 0)
             {
                 StartCoroutine(TimedDespawn());
             }
