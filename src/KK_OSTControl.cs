@@ -167,12 +167,14 @@ public class KK_OSTControl : MonoBehaviour {
 
 	public void pauseMus() {
 		if (Time.timeSinceLevelLoad > 0.5) {
+			isPaused = true;
 			downAll ();
 			mixer.SetFloat ("TVol7", -5);
 		}
 	}
 
 	public void unPauseMus() {
+		isPaused = false;
 		adjustAll ();
 	}
 

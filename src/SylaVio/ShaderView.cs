@@ -86,8 +86,11 @@ namespace SylaVio {
         public bool alphaOnStart { get {
             return m_alphaOnStart;
         } set {
-            m_alphaOnStart = value;
-            SetupCameraBackground(m_alphaOnStart);
+            // Setting the same value again would save the forced alpha over the saved one.
+            if (value != m_alphaOnStart) {
+                m_alphaOnStart = value;
+                SetupCameraBackground(m_alphaOnStart);
+            }
         } }
 
         private Camera camera { get {
