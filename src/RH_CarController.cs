@@ -26,7 +26,7 @@ public class RH_CarController : MonoBehaviour {
     public event CarDespawnedEvent CarIsGone;
 
     void Start() {
-        AdustSpeed();
+        AdjustSpeed();
     }
 
     void Update() {
@@ -155,13 +155,12 @@ public class RH_CarController : MonoBehaviour {
 
     }
 
-    void AdustSpeed()
+    void AdjustSpeed()
     {
         // -1 means not read yet, so the prefs value is read once per instance.
         if (curPlayer == -1)
         {
-            curPlayer = 0;
-            curPlayer = ObscuredPrefs.GetInt("CurrentPlayer", curPlayer);
+            curPlayer = ObscuredPrefs.GetInt("CurrentPlayer", 0);
         }
 
         // Player 0 drives 20% slower and player 1 10%. Called only from Start, so pooled respawns
@@ -257,12 +256,12 @@ public class RH_CarController : MonoBehaviour {
         if (otherObject.tag == "Car") {
             if (CheckDot(otherObject.transform.position, true))
             {
-                RH_CarController temp = otherObject.GetComponent<RH_CarController>();
+                RH_CarController otherCar = otherObject.GetComponent<RH_CarController>();
                 // Only the first occupied car ahead in the same lane becomes frontCar, but any car
                 // ahead triggers the brake.
-                if (!frontCar && !hasCar && temp.curLane == curLane && !temp.isEmpty)
+                if (!frontCar && !hasCar && otherCar.curLane == curLane && !otherCar.isEmpty)
                 {
-                    frontCar = temp;
+                    frontCar = otherCar;
                     frontCar.CarIsGone += RidCar;
                     hasCar = true;
                 }
