@@ -5,7 +5,7 @@ public class KK_Trigger : MonoBehaviour {
 	public GameObject gameController;
 	///	Choose the state which will be sent to the game controller when triggered.
 	public string triggerState;
-	private float winInitalTime = 7f;
+	private float winInitialTime = 7f;
 	private bool winCountdown;
 	private float timeToWin = 0f;
 	private KK_OSTControl audioController;
@@ -17,8 +17,8 @@ public class KK_Trigger : MonoBehaviour {
 		}
 
 		Random.seed = System.Environment.TickCount;
-		winInitalTime = winInitalTime + Random.Range(0f, 7f);
-		winInitalTime = winInitalTime * 60f;
+		winInitialTime = winInitialTime + Random.Range(0f, 7f);
+		winInitialTime = winInitialTime * 60f;
 
 		if(GameObject.FindGameObjectWithTag("Audio") && GameObject.FindGameObjectWithTag("Audio").GetComponent<KK_OSTControl>())
 		{
