@@ -75,8 +75,8 @@ public class KK_AdMobBanner : MonoBehaviour
     {
         AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaClass cls_Conttext = new AndroidJavaClass("android.content.Context");
-        AndroidJavaObject obj_UIModeService = cls_Conttext.GetStatic<AndroidJavaObject>("UI_MODE_SERVICE");
+        AndroidJavaClass cls_Context = new AndroidJavaClass("android.content.Context");
+        AndroidJavaObject obj_UIModeService = cls_Context.GetStatic<AndroidJavaObject>("UI_MODE_SERVICE");
         AndroidJavaObject objUiModeManager = obj_Activity.Call<AndroidJavaObject>("getSystemService", obj_UIModeService);
         int currentMode = objUiModeManager.Call<int>("getCurrentModeType");
 

@@ -57,14 +57,14 @@ public class RCGTextByPlatform : MonoBehaviour {
     {
 
         // Calls into Java through the Android bridge, so this needs the Android runtime.
-        AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = ajc.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaClass ajc2 = new AndroidJavaClass("android.content.Context");
-        AndroidJavaObject UI_MODE_SERVICE = ajc2.GetStatic<AndroidJavaObject>("UI_MODE_SERVICE");
+        AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass contextClass = new AndroidJavaClass("android.content.Context");
+        AndroidJavaObject UI_MODE_SERVICE = contextClass.GetStatic<AndroidJavaObject>("UI_MODE_SERVICE");
         AndroidJavaObject uiModeManager = currentActivity.Call<AndroidJavaObject>("getSystemService", UI_MODE_SERVICE);
         int uiMode = uiModeManager.Call<int>("getCurrentModeType");
-        AndroidJavaClass ajc3 = new AndroidJavaClass("android.content.res.Configuration");
-        int UI_MODE_TYPE_TELEVISION = ajc3.GetStatic<int>("UI_MODE_TYPE_TELEVISION");
+        AndroidJavaClass configurationClass = new AndroidJavaClass("android.content.res.Configuration");
+        int UI_MODE_TYPE_TELEVISION = configurationClass.GetStatic<int>("UI_MODE_TYPE_TELEVISION");
         if(UI_MODE_TYPE_TELEVISION == uiMode)
             return true;
         else
