@@ -28,7 +28,7 @@ public class KK_OSTControl : MonoBehaviour {
 	}
 	void Start () {
 		
-		UnityEngine.Random.seed = System.Environment.TickCount;
+		Random.seed = System.Environment.TickCount;
 		StartCoroutine(masterUp());
 		if (!autoMixerRunning && hasMusic){
 			StartCoroutine(autoMixer());
@@ -93,62 +93,62 @@ public class KK_OSTControl : MonoBehaviour {
 			float chance = Random.value;
 			if (isPaused) {
 				//FADE INTO THE PAUSE SONG
-				mAt (7);
+				mixTo (7);
 			} else if (staticMusCounter > 4) {
 				//SWITCH TO HIT UNITS SONG
-				mAt (6);
+				mixTo (6);
 			} else {
 				//else, mix into a random song, weighted towards some songs more than others
 				switch (curTrack) {
 				case 1:
 					if (chance < 0.1f) {
-						mAt (2);
+						mixTo (2);
 					}
 					break;
 				case 2:
 					if (chance < 0.1f) {
-						mAt (4);
+						mixTo (4);
 					} else if (chance < 0.2f) {
-						mAt (3);
+						mixTo (3);
 					}
 					break;
 				case 3:
 					if (chance < 0.1f) {
-						mAt (5);
+						mixTo (5);
 					} else if (chance < 0.2f) {
-						mAt (4);
+						mixTo (4);
 					} else if (chance < 0.4f) {
-						mAt (2);
+						mixTo (2);
 					}
 					break;
 				case 4:
 					if (chance < 0.1f) {
-						mAt (2);
+						mixTo (2);
 					} else if (chance < 0.2f) {
-						mAt (5);
+						mixTo (5);
 					} else if (chance < 0.4f) {
-						mAt (3);
+						mixTo (3);
 					}
 					break;
 				case 5:
 					if (chance < 0.1f) {
-						mAt (3);
+						mixTo (3);
 					} else if (chance < 0.4f) {
-						mAt (4);
+						mixTo (4);
 					}
 					break;
 				// Tracks 6 and 7 always move back to one of tracks 1 to 5.
 				default:
 					if (chance < 0.2f) {
-						mAt (1);
+						mixTo (1);
 					} else if (chance < 0.3f) {
-						mAt (2);
+						mixTo (2);
 					} else if (chance < 0.4f) {
-						mAt (3);
+						mixTo (3);
 					} else if (chance < 0.6f) {
-						mAt (4);
+						mixTo (4);
 					} else {
-						mAt (5);
+						mixTo (5);
 					}
 					break;
 				}
@@ -159,7 +159,7 @@ public class KK_OSTControl : MonoBehaviour {
 		autoMixerRunning = false;
 	}	
 
-	void mAt(int target) {
+	void mixTo(int target) {
 		if (!mixerRunning) {
 			StartCoroutine (mixInto (target));
 		}
@@ -232,7 +232,7 @@ public class KK_OSTControl : MonoBehaviour {
 			}
 			yield return new WaitForSeconds (smoothness);
 		}
-		// curTrack changes only when the fade ends. Until then mixerRunning makes mAt ignore new
+		// curTrack changes only when the fade ends. Until then mixerRunning makes mixTo ignore new
 		// targets.
 		if (curTrack != targetTrack) {
 			prevTrack = curTrack;
