@@ -17,13 +17,13 @@ public class KK_SignInButton : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        isStatus();
+        readStatus();
         setThem();
     }
 
     private void OnEnable()
     {
-        isStatus();
+        readStatus();
         setThem();
         doPoll = true;
         StartCoroutine(Poller());
@@ -36,7 +36,7 @@ public class KK_SignInButton : MonoBehaviour
 
     public void changeConnection()
     {
-        isStatus();
+        readStatus();
         setThem();
 
         if (PlayerPrefs.GetInt("AutoConnect", 0) == 1)
@@ -63,7 +63,7 @@ public class KK_SignInButton : MonoBehaviour
         pollerRunning = true;
         while (doPoll)
         {
-            isStatus();
+            readStatus();
             setThem();
             
             if (PlayerPrefs.GetInt("AutoConnect", 0) == 1)
@@ -80,7 +80,7 @@ public class KK_SignInButton : MonoBehaviour
         pollerRunning = false;
     }
 
-    void isStatus()
+    void readStatus()
     {
         
         if (
