@@ -12,12 +12,12 @@ public class KK_ArrowNav : MonoBehaviour
     [SerializeField]
     private Transform[] targets;
 
-    private float pingpo;
+    private float pingPong;
     private int curtarg;
     private Vector3 cacheinit;
     private bool mustswitch;
     private bool firstrun = true;
-    private int noswitch;
+    private int passCount;
     private float vecoffset = -1f;
     private float dist;
     private float lerper;
@@ -67,7 +67,7 @@ public class KK_ArrowNav : MonoBehaviour
         // Overshooting the current target by 0.5 counts a pass and aims at the other one.
         if (kat.position.z > targets[1].position.z + 0.5f && curtarg == 1)
         {
-            noswitch++;
+            passCount++;
             curtarg = 0;
             firstrun = false;
             vecoffset = -1f;
@@ -76,7 +76,7 @@ public class KK_ArrowNav : MonoBehaviour
         }
         else if (kat.position.z < targets[0].position.z - 0.5f && curtarg == 0)
         {
-            noswitch++;
+            passCount++;
             curtarg = 1;
             vecoffset = 1f;
             firstrun = false;
@@ -84,7 +84,7 @@ public class KK_ArrowNav : MonoBehaviour
             dist = Mathf.Abs(targets[1].position.z - targets[0].position.z);
         }
 
-        if (noswitch == 3)
+        if (passCount == 3)
         {
             if (kat.position.z > targets[1].position.z + 0.5f || kat.position.z < targets[0].position.z - 0.5f)
                 gameObject.SetActive(false);
@@ -102,14 +102,14 @@ public class KK_ArrowNav : MonoBehaviour
             mustswitch = false;
         }
 
-        pingpo = Mathf.PingPong(Time.timeSinceLevelLoad * 0.175f, 0.5f);
+        pingPong = Mathf.PingPong(Time.timeSinceLevelLoad * 0.175f, 0.5f);
 
         Vector3 kattrans = new Vector3(kat.position.x, transform.position.y, kat.position.z + vecoffset);
         Vector3 targettrans = new Vector3(kat.position.x, transform.position.y, targets[curtarg].position.z);
-        // pingpo swings between 0 and 0.5. With midrange 0.8 and pingpo 0.1, the blend is (0.4 -
-        // 0.1) * 1.5 = 0.45. With midrange near 0 it clamps to 0, which leaves the arrow at
+        // pingPong swings between 0 and 0.5. With midrange 0.8 and pingPong 0.1, the blend is
+        // (0.4 - 0.1) * 1.5 = 0.45. With midrange near 0 it clamps to 0, which leaves the arrow at
         // vecoffset from kat.
-        transform.position = Vector3.Lerp(kattrans, targettrans, Mathf.Clamp01((midrange * 0.5f - pingpo) * 1.5f));
+        transform.position = Vector3.Lerp(kattrans, targettrans, Mathf.Clamp01((midrange * 0.5f - pingPong) * 1.5f));
 
     }
 }
