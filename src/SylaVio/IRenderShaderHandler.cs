@@ -9,7 +9,7 @@ namespace SylaVio{
 
         void OnScaleUpdated (float scale);
 
-        void QuickUpdateMaterial (float m_offset);
+        void QuickUpdateMaterial (float offset);
 
         void OnRenderImage (RenderTexture src, RenderTexture dest);
 

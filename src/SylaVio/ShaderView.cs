@@ -49,7 +49,7 @@ namespace SylaVio {
                             m_handlers.Add(renderShaderHandler);
                         }
                     } catch (Exception exception) {
-                        MonoBehaviour.print(exception.Message);
+                        print(exception.Message);
                     }
                 }
                 // Names are built from the same list, so m_shaderNames[i] labels handlers[i].
@@ -102,21 +102,21 @@ namespace SylaVio {
 
         private void Awake() {
             if (!SystemInfo.supportsImageEffects) {
-                base.enabled = false;
+                enabled = false;
                 return;
             }
             ResetCurrentHandler();
-            float num = Screen.dpi;
+            float density = Screen.dpi;
             // Screen.dpi is 0 when unknown, so 96 is assumed.
-            if (num == 0f) {
-                num = 96f;
+            if (density == 0f) {
+                density = 96f;
             }
             // Clamped to 0..1, so denser screens get a smaller scale. At 96 dpi: 24/288 ≈ 0.083,
             // giving a scale of about 3.6. At 360 dpi or more the scale is 2.5.
-            num = Mathf.InverseLerp(72f, 360f, num);
-            m_scale = Mathf.Lerp(3.7f, 2.5f, num);
+            density = Mathf.InverseLerp(72f, 360f, density);
+            m_scale = Mathf.Lerp(3.7f, 2.5f, density);
             // This replaces the serialized divider. At 16:9 it is 6.5 × 1.778 ≈ 11.56.
-            m_divider = 6.5f * ((float)Screen.width / (float)Screen.height);
+            m_divider = 6.5f * ((float)Screen.width / Screen.height);
         }
 
         private void Start() {
@@ -137,9 +137,9 @@ namespace SylaVio {
         }
 
         private void Update() {
-            speed = (base.transform.position - mLastPosition).magnitude / 0.1f;
-            mLastPosition = base.transform.position;
-            m_offset = base.transform.position.z / m_divider;
+            speed = (transform.position - mLastPosition).magnitude / 0.1f;
+            mLastPosition = transform.position;
+            m_offset = transform.position.z / m_divider;
             if (handler != null) {
                 handler.QuickUpdateMaterial(m_offset);
             }
@@ -172,9 +172,9 @@ namespace SylaVio {
             this.scale = scale;
         }
 
-        public void QuickUpdateMaterial(float m_offset) {
+        public void QuickUpdateMaterial(float offset) {
             // Update recomputes m_offset every frame, so this value lasts until the next Update.
-            this.m_offset = m_offset;
+            m_offset = offset;
         }
 
         public void OnChangeViewport(Rect viewport) {

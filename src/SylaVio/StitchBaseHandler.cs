@@ -1,7 +1,4 @@
-using System;
 using UnityEngine;
-
-using Type = System.Type;
 
 namespace SylaVio{
     public class StitchBaseHandler:IRenderShaderHandler
@@ -50,7 +47,7 @@ namespace SylaVio{
 
         }
 
-        public virtual void QuickUpdateMaterial(float m_offset)
+        public virtual void QuickUpdateMaterial(float offset)
         {
 
         }

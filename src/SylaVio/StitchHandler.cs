@@ -30,9 +30,9 @@ namespace SylaVio{
             material.SetFloat ("_Scale", scale);
         }
 
-        public override void QuickUpdateMaterial(float m_offset)
+        public override void QuickUpdateMaterial(float offset)
         {
-            material.SetFloat ("_Offset", m_offset);
+            material.SetFloat ("_Offset", offset);
         }
     }
 }
