@@ -44,7 +44,7 @@ public class KK_StoreController : MonoBehaviour
         }
         else
 		{
-		cancelled.gameObject.SetActive(true);
+		cancelled.SetActive(true);
 		}
 		UpdateStatus();
     }
