@@ -101,21 +101,12 @@ namespace RoadCrossing
 			{
 				isRemovable = true;
 			}
-			if (parentPool == null || parentPool == string.Empty)
-            {
-				if (isRemovable == false || lifespan <= 0)
-				{
-					return;
-				}
-				else
-				{
-                StartCoroutine(TimedDespawn());
-				}
-            }
-            else if (isRemovable && lifespan > 0)
-            {
-                StartCoroutine(TimedDespawn());
-            }
+			// Pooled or not, only a removable block with a lifespan times out; TimedDespawn picks
+			// destroy or despawn.
+			if (isRemovable && lifespan > 0)
+			{
+				StartCoroutine(TimedDespawn());
+			}
 		  }
 	}
 }
